@@ -83,6 +83,7 @@ public class MainMenu : MonoBehaviour {
 		}
 		else {
 			PlayerPrefs.SetInt("sound", 1);
+			audio.Play ();
 			sound =true ;
 			
 		}
@@ -99,7 +100,6 @@ public class MainMenu : MonoBehaviour {
 	 	void Start ()
 
 		 {
-				sound = true ;
 				GameOver = false ;
 				if(!Gameplaycameera.GetComponent<MotorCamera>().PaidVersion){
 					showAds();

@@ -226,7 +226,7 @@ public class MotorCamera : MonoBehaviour {
 				 showAds ();
 				showads = false ;
 
-				if(!PaidVersion){
+				if(PaidVersion){
 					Social.ReportScore(score, "PAID_LEADERBOARD_ID", Reportscorecallback);
 				}
 				else{
