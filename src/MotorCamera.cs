@@ -223,6 +223,7 @@ public class MotorCamera : MonoBehaviour {
 			if(showads )
 			{
 				AudioSource.PlayClipAtPoint( Crashsound, transform.position );
+				if(!PaidVersion)
 				 showAds ();
 				showads = false ;
 
@@ -273,6 +274,7 @@ public class MotorCamera : MonoBehaviour {
 			if(GUI.Button(new Rect(originalWidth - 972 , originalHeight - 128 , 144, 112), string.Empty, homebutton))
 				
 			{
+				if(!PaidVersion)
 				showAds ();
 				//kill the instantiated object camera
 				Destroy (GameObject.Find ("MenuCamera"));

@@ -210,6 +210,8 @@ public class JobTests
 		Assert.True(Drawn((score + 100).ToString()));
 		Assert.Equal(1, Count("score " + score + " reported to PAID_LEADERBOARD_ID"));
 		Assert.False(Drawn("Free games"));
+		Do("press Home");
+		Assert.Equal(2, Count("ad shown"));
 	}
 
 	[Fact]
