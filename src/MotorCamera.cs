@@ -111,6 +111,7 @@ public class MotorCamera : MonoBehaviour {
 	}
 
 	void showAds(){
+		if(!PaidVersion)
 		AdsControl.Instance.showAds ();
 	}
 
@@ -223,7 +224,6 @@ public class MotorCamera : MonoBehaviour {
 			if(showads )
 			{
 				AudioSource.PlayClipAtPoint( Crashsound, transform.position );
-				if(!PaidVersion)
 				 showAds ();
 				showads = false ;
 
@@ -274,7 +274,6 @@ public class MotorCamera : MonoBehaviour {
 			if(GUI.Button(new Rect(originalWidth - 972 , originalHeight - 128 , 144, 112), string.Empty, homebutton))
 				
 			{
-				if(!PaidVersion)
 				showAds ();
 				//kill the instantiated object camera
 				Destroy (GameObject.Find ("MenuCamera"));
