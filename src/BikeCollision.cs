@@ -19,7 +19,7 @@ public class BikeCollision : MonoBehaviour
 			{
 				GameObject.Find ("Motorcycle").SetActive(false);
 			}
-			Object fire= Instantiate(Bike , gameObject.transform.position , Random.rotation);
+			Instantiate(Bike , gameObject.transform.position , Random.rotation);
 			Destroy(GameObject.Find ("Boost"));
 		}
 		// Coins are only flagged to move toward this transform here.

@@ -189,7 +189,7 @@ public class MainMenu : MonoBehaviour {
 			}
 
 			// The style shows the current mode, and a click flips coinMode.
-			GUIStyle gameModeStyle = new GUIStyle();
+			GUIStyle gameModeStyle;
 			if(GameObject.Find ("GameOptions").GetComponent<GameOptions>().coinMode)
 			{
 				gameModeStyle = coinModeStyle;

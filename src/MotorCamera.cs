@@ -124,7 +124,7 @@ public class MotorCamera : MonoBehaviour {
 			
 			MotorControl motor = target.GetComponent<MotorControl>();	
 			// Rounded to whole points, so a motor score of 12.6 becomes 13.
-			score= int.Parse( Mathf.Round(motor.score).ToString()) ;
+			score= (int)Mathf.Round(motor.score) ;
 			
 			//movepan for fov effect when chasing
 			gameObject.camera.fieldOfView = Mathf.Clamp(motor.speed / 20 + 60, 60, 70);
@@ -148,10 +148,6 @@ public class MotorCamera : MonoBehaviour {
 				
 				//The amount of degree's to rotate around the x-axis
 				float xAngle = Mathf.SmoothDampAngle(transform.eulerAngles.x, target.eulerAngles.x + Angle, ref xVelocity, smooth);
-				
-				//Find out the desired position for the camera with the x-and y rotation.
-				Vector3 desiredCameraPosition = target.position;
-				desiredCameraPosition += Quaternion.Euler(xAngle, yAngle, 0) * (new Vector3(0, 0, -distance));
 				
 				//Applying rotation and movement to our camera
 				transform.eulerAngles = new Vector3(xAngle, yAngle, 0);

@@ -40,7 +40,7 @@ public class MotorGUI : MonoBehaviour {
 	}
 	void OnGUI () {
 		GUI.skin = GUISkin;
-		MotorControl wheel = ((Component)transform).GetComponent<MotorControl>();
+		MotorControl wheel = transform.GetComponent<MotorControl>();
 		gearst = wheel.currentGear;
 		int size = (int)(Screen.width*0.3f);
 
