@@ -118,7 +118,7 @@ public class MainMenu : MonoBehaviour {
 		
 		
 		// this next line is needed because GUI.Label ignores GUI.matrix
-		Matrix4x4 svMat = GUI.matrix; // save current matrix
+		Matrix4x4 savedMatrix = GUI.matrix; // save current matrix
 		// substitute matrix - only scale is altered from standard
 		GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, scale);
 		
@@ -246,7 +246,7 @@ public class MainMenu : MonoBehaviour {
 		}
 
 		// Restored so other OnGUI scripts draw unscaled.
-		GUI.matrix = svMat;
+		GUI.matrix = savedMatrix;
 	}
 	
 }

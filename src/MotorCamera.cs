@@ -28,7 +28,7 @@ public class MotorCamera : MonoBehaviour {
 	public Transform[] cameraSwitchView;
 	
 	//current position
-	private int Switch = 0;
+	private int currentView = 0;
 	
 	//backward angle for the camera 0 normally and 180 when reversing
 	private float backAngle = 0.0F;
@@ -131,7 +131,7 @@ public class MotorCamera : MonoBehaviour {
 			
 			
 			//Only update camera if in desired state
-			if(Switch == 0)
+			if(currentView == 0)
 			{
 				//Reversing rotation
 				if(motor.currentGear == 0 && motor.speed > 2)
@@ -158,9 +158,9 @@ public class MotorCamera : MonoBehaviour {
 				//our direction cast variable to take the target position and subtract from the camera
 				var direction = wantedRotation * -Vector3.forward;
 				//this makes our camera follow the target untill he collides with a cone on the track
-				var calcdis = AdjustLineOfSight(target.position + new Vector3(0, haight, 0), direction);
+				var sightDistance = AdjustLineOfSight(target.position + new Vector3(0, haight, 0), direction);
 				//handling the actual calculations/movement/and collison with the camera
-				transform.position = target.position + new Vector3(0, haight, 0) + (direction * calcdis);
+				transform.position = target.position + new Vector3(0, haight, 0) + (direction * sightDistance);
 			
 			
 				
@@ -168,20 +168,20 @@ public class MotorCamera : MonoBehaviour {
 			else
 			{
 				//use the selected fixed camera view
-				transform.position = cameraSwitchView[Switch - 1].position;
+				transform.position = cameraSwitchView[currentView - 1].position;
 				// At 60 fps this moves about a sixth of the remaining rotation each frame.
-				transform.rotation = Quaternion.Lerp(transform.rotation, cameraSwitchView[Switch - 1].rotation, Time.deltaTime * 10);
+				transform.rotation = Quaternion.Lerp(transform.rotation, cameraSwitchView[currentView - 1].rotation, Time.deltaTime * 10);
 			}
 		}	GameObject.Find ("GameOptions").GetComponent<GameOptions>().LoadNewLevel();
 	}
 	
 	
-	float AdjustLineOfSight(Vector3 target, Vector3 direction)
+	float AdjustLineOfSight(Vector3 origin, Vector3 direction)
 	{
 		RaycastHit hit;
 		
 		//Just check if we colliding with any objects, and if so jus return the distance from the target position
-		if(Physics.Raycast(target, direction, out hit, distance, lineOfSightMask.value))
+		if(Physics.Raycast(origin, direction, out hit, distance, lineOfSightMask.value))
 		{
 			return hit.distance;
 		}
@@ -199,7 +199,7 @@ public class MotorCamera : MonoBehaviour {
 
 
 		// this next line is needed because GUI.Label ignores GUI.matrix
-		Matrix4x4 svMat = GUI.matrix; // save current matrix
+		Matrix4x4 savedMatrix = GUI.matrix; // save current matrix
 		// substitute matrix - only scale is altered from standard
 		GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, scale);
 
@@ -301,10 +301,10 @@ public class MotorCamera : MonoBehaviour {
 			if(GUI.Button(new Rect(originalWidth - 102  , 4 , 96, 89), string.Empty, cameraSwitichbutton))
 			{
 				// Wraps back to the chase view after the last fixed view. With an empty array,
-				// Switch always returns to 0.
-				Switch++;
-				if(Switch > cameraSwitchView.Length)
-					Switch = 0;
+				// currentView always returns to 0.
+				currentView++;
+				if(currentView > cameraSwitchView.Length)
+					currentView = 0;
 			}
 
 			
@@ -313,6 +313,6 @@ public class MotorCamera : MonoBehaviour {
 		
 		
 		
-		GUI.matrix = svMat;
+		GUI.matrix = savedMatrix;
 	}
 }

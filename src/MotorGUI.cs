@@ -4,7 +4,7 @@ public class MotorGUI : MonoBehaviour {
 	public Texture2D arrow;
 	public Texture2D tachoMeter;
 	public GUISkin GUISkin;
-	private int gearst;
+	private int gear;
 	public int x1;
 	public int y1;
 	public int x2;
@@ -21,7 +21,7 @@ public class MotorGUI : MonoBehaviour {
 
 	private int fontsize;
 	public float originalWidth;							// the horizontal resolution you are designing for
-	private float thisAngle = -150.0f;
+	private float needleAngle = -150.0f;
 
 	void Start(){
 		mainMenu = GameObject.Find("MenuCamera").GetComponent<MainMenu>();
@@ -40,14 +40,14 @@ public class MotorGUI : MonoBehaviour {
 	}
 	void OnGUI () {
 		GUI.skin = GUISkin;
-		MotorControl wheel = transform.GetComponent<MotorControl>();
-		gearst = wheel.currentGear;
+		MotorControl motor = transform.GetComponent<MotorControl>();
+		gear = motor.currentGear;
 		int size = (int)(Screen.width*0.3f);
 
 		// Maps engine speed to needle angle, e.g. 3000 rpm gives 150 - 175 = -25 degrees; the
 		// clamp keeps the needle within -180 to 90 degrees.
-		thisAngle = wheel.motorRPM/20f - 175f;							//Rotation
-		thisAngle = Mathf.Clamp(thisAngle, -180, 90);
+		needleAngle = motor.motorRPM/20f - 175f;							//Rotation
+		needleAngle = Mathf.Clamp(needleAngle, -180, 90);
 	
 		GUI.BeginGroup(new Rect(Screen.width -size  , Screen.height - size  , 1024*2, 768*2  ));	//Tachometer Group
 		GUI.Label(new Rect(16 ,16 , size , size ), tachoMeter);
@@ -57,7 +57,7 @@ public class MotorGUI : MonoBehaviour {
 		// The 16 pixel offset matches the dial's inset, so the needle turns about the dial's
 		// centre.
 		Vector2 pivot = new Vector2(size/2 + 16 , size/2 + 16);
-		GUIUtility.RotateAroundPivot(thisAngle, pivot);
+		GUIUtility.RotateAroundPivot(needleAngle, pivot);
 		Rect rect = new Rect(16 ,16 , size , size );
 		GUI.DrawTexture(rect, arrow);
 		GUI.matrix = savedMatrix;
@@ -65,14 +65,14 @@ public class MotorGUI : MonoBehaviour {
 
 		// Order matters: a positive gear while moving shows its number, any other gear while
 		// moving shows R, and below 1 km/h shows N.
-		if (gearst > 0 && wheel.speed > 1) {
-			GUI.Label(new Rect(Screen.width -Screen.width*0.14f , Screen.height - Screen.width*0.1f  , size , size ), "" + gearst , speedstyleGreen);
+		if (gear > 0 && motor.speed > 1) {
+			GUI.Label(new Rect(Screen.width -Screen.width*0.14f , Screen.height - Screen.width*0.1f  , size , size ), "" + gear , speedstyleGreen);
 		} else
-		if (wheel.speed > 1) {
+		if (motor.speed > 1) {
 			GUI.Label(new Rect(Screen.width -Screen.width*0.14f , Screen.height - Screen.width*0.1f  , size , size ), "R" , speedstyleRed);
 		} else {
 			GUI.Label(new Rect(Screen.width -Screen.width*0.14f , Screen.height - Screen.width*0.1f  , size , size ), "N", speedstyleRed);
 		}
-		GUI.Label(new Rect(Screen.width - Screen.width*0.16f, Screen.height - Screen.width*0.16f , 50+Screen.width, 50+Screen.width), ( (int) wheel.speed) + " KM/H" , speedstyleYellow); //Label
+		GUI.Label(new Rect(Screen.width - Screen.width*0.16f, Screen.height - Screen.width*0.16f , 50+Screen.width, 50+Screen.width), ( (int) motor.speed) + " KM/H" , speedstyleYellow); //Label
 	}
 }
