@@ -4,7 +4,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// One test a job of shared/JOBS.md, each a new game driven through the example's commands.
+// One test a job of the game, each a new game driven through the example's commands.
 public class JobTests
 {
 	static readonly string[] Crash = { "press Level 1", "axis Vertical 1", "frames 400" };
